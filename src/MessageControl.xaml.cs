@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace PerspectiveAdjustment
+{
+    /// <summary>
+    /// Interaction logic for MessageControl.xaml
+    /// </summary>
+    public partial class MessageControl : UserControl
+    {
+        public MessageControl()
+        {
+            InitializeComponent();
+        }
+    }
+}
