@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Timers;
 using System.Windows;
 using System.Windows.Input;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 
 namespace PerspectiveAdjustment
 {
@@ -45,6 +45,8 @@ namespace PerspectiveAdjustment
             });
 
             InitializeComponent();
+            // The icon is otherwise created on Loaded, which this never shown window does not raise.
+            taskbarIcon.ForceCreate(false);
 
             // This window only hosts the tray icon and stays hidden.
             Hide();
