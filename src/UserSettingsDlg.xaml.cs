@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Windows.Media;
 
 namespace PerspectiveAdjustment
 {
@@ -53,6 +54,23 @@ namespace PerspectiveAdjustment
         void model_CloseNow(object sender, EventArgs e)
         {
             Close();
+        }
+
+        /// <summary>
+        /// The button's Tag is bound two-way to one of the model's colours, so the picked colour
+        /// reaches the model through it.
+        /// </summary>
+        private void ColorButton_Click(object sender, RoutedEventArgs e)
+        {
+            Button button = (Button)sender;
+            using (System.Windows.Forms.ColorDialog dlg = new System.Windows.Forms.ColorDialog())
+            {
+                dlg.Color = ((Color)button.Tag).ToFormsColor();
+                if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    button.SetCurrentValue(TagProperty, dlg.Color.ToWpfColor());
+                }
+            }
         }
 
         /// <summary>
