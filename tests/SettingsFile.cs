@@ -24,11 +24,11 @@ namespace PerspectiveAdjustment.Tests
         }
 
         /// <summary>
-        /// Saves the settings and loads them back, as the program does at its next start.
+        /// Saves the settings and loads them back, as the program does at its next start. Being a
+        /// member of this class, it runs the static constructor first.
         /// </summary>
         public static UserSettings SaveAndLoad(UserSettings settings)
         {
-            Assert.NotNull(Path);
             settings.Save();
             return UserSettings.LoadSettings();
         }
