@@ -162,6 +162,11 @@ namespace PerspectiveAdjustment
             {
                 OnAcceptChanges();
             }
+            else if (SelectedItem != null)
+            {
+                // Not saved: the copy is dropped, so the setter below does not ask a second time.
+                _editItem = null;
+            }
             SelectedItem = null;
         }
     }

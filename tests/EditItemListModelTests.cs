@@ -75,5 +75,23 @@ namespace PerspectiveAdjustment.Tests
             Assert.Same(_second, _model.SelectedItem);
             Assert.Equal("second", _model.EditItem.Content);
         }
+
+        [Fact]
+        public void NewItem_AnsweredNo_AsksOnceAndDropsTheEdits()
+        {
+            int asked = 0;
+            // Only a second prompt would hear Yes.
+            _model.PromptToSaveChanges += (sender, e) => { e.ShouldSave = asked++ > 0; };
+            _model.SelectedItem = _first;
+            _model.EditItem.Content = "edited";
+
+            _model.NewItemCommand.Execute(null);
+
+            Assert.Equal(1, asked);
+            Assert.Equal("first", _first.Content);
+            Assert.False(_model.IsDirty);
+            Assert.Null(_model.SelectedItem);
+            Assert.Equal(string.Empty, _model.EditItem.Content);
+        }
     }
 }
