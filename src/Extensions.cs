@@ -7,7 +7,7 @@ namespace PerspectiveAdjustment
     {
         public static FormsColor ToFormsColor(this Color wpfColor)
         {
-            return FormsColor.FromArgb(wpfColor.R, wpfColor.G, wpfColor.B);
+            return FormsColor.FromArgb(wpfColor.A, wpfColor.R, wpfColor.G, wpfColor.B);
         }
 
         public static Color ToWpfColor(this FormsColor formsColor)
