@@ -142,6 +142,11 @@ namespace PerspectiveAdjustment
             {
                 this.Dispatcher.BeginInvoke(new Action( () => 
                 {
+                    // A timer tick and the menu command may both have queued a window.
+                    if (_msgWnd != null)
+                    {
+                        return;
+                    }
                     _msgWnd = new MessageWindow(_allItems.Pop(), _rand, _settings);
                     _msgWnd.Closed += _msgWnd_Closed;
                     _msgWnd.Show();
