@@ -142,8 +142,14 @@ namespace PerspectiveAdjustment
             {
                 this.Dispatcher.BeginInvoke(new Action( () => 
                 {
-                    // A timer tick and the menu command may both have queued a window.
-                    if (_msgWnd != null)
+                    // A stack left empty by a refill with no group or entry chosen is built anew.
+                    if (_allItems.Count == 0)
+                    {
+                        _allItems = _settings.GetRandomizedListOfAllItem(_rand);
+                    }
+                    // A timer tick and the menu command may both have queued a window, and an
+                    // empty stack has nothing to show.
+                    if (_msgWnd != null || _allItems.Count == 0)
                     {
                         return;
                     }
