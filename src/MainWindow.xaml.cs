@@ -82,7 +82,7 @@ namespace PerspectiveAdjustment
 
         private void CalculateNextDisplayTime()
         {
-            _nextTimeToShowMessge = DateTime.Now.AddMinutes((double)_settings.MinutesBetweenMesages);
+            _nextTimeToShowMessge = DateTime.Now.AddMinutes(_settings.MinutesBetweenMesages);
         }
 
         protected override void OnClosing(CancelEventArgs e)

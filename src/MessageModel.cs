@@ -110,12 +110,12 @@ namespace PerspectiveAdjustment
 
         public Color GradientStartColor 
         {
-            get { return (Color)Settings.GradientStartColor; }
+            get { return Settings.GradientStartColor; }
         }
 
         public Color GradientEndColor
         {
-            get { return (Color)Settings.GradientEndColor; }
+            get { return Settings.GradientEndColor; }
         }
 
         public string TitleColor
@@ -141,7 +141,7 @@ namespace PerspectiveAdjustment
                 if (_messageGradientBrush == null)
                 {
                     _messageGradientBrush = new LinearGradientBrush(
-                        (Color)Settings.GradientStartColor, (Color)Settings.GradientEndColor,
+                        Settings.GradientStartColor, Settings.GradientEndColor,
                         new Point(0.5, 0),
                         new Point(0.5, 1));
                 }
